@@ -212,8 +212,8 @@ namespace Interface_Actualiza_Datos
                         try
                         {
                             log.Add("-----");
-                            // GetString throws on a NULL or a non-string column. Columns 0 to 8
-                            // and 11 must come back as non-null text.
+                            // GetString throws on a NULL or a non-string column. Columns 0 to 6,
+                            // 8 and 11 must come back as non-null text.
                             string sSKU = reader.GetString(0);
                             log.Add(sSKU);
                             string sAutor = reader.GetString(1);
@@ -228,7 +228,7 @@ namespace Interface_Actualiza_Datos
                             log.Add(sEditorial);
                             string sLicencia = reader.GetString(6);
                             log.Add(sLicencia);
-                            string sPaginas = reader.GetString(7);
+                            string sPaginas = reader.GetValue(7).ToString();
                             log.Add(sPaginas.ToString());
                             string sLxAxA = reader.GetString(8);
                             log.Add(sLxAxA);
