@@ -61,7 +61,7 @@ namespace Interface_Actualiza_Datos.Tests
             return File.ReadAllText(Path.Combine(Carpeta, "logs", "log_ActualizaDatos_" + hoy.Year + "_" + hoy.Month + "_" + hoy.Day + ".txt"));
         }
 
-        static string Staged()
+        static string EnActualizaDatos()
         {
             return Ejecutar(Tienda, "select group_concat(sku order by sku) from actualiza_datos");
         }
@@ -76,7 +76,7 @@ namespace Interface_Actualiza_Datos.Tests
         {
             Sincronizar("0", "");
 
-            Assert.Equal("LIB001,LIB002,LIB003", Staged());
+            Assert.Equal("LIB001,LIB002,LIB003", EnActualizaDatos());
             Assert.Equal("250.5000 250.5000", Ejecutar(Tienda, "select concat(min_price, ' ', max_price) from wp_wc_product_meta_lookup where product_id = 101"));
             Assert.Equal("250.5000,250.5000,12.0000,10.0000,10.3400,20.0000,630,novela,Ediciones Norte",
                 Ejecutar(Tienda, "select group_concat(meta_value order by meta_id) from wp_postmeta where post_id = 101"));
@@ -92,7 +92,7 @@ namespace Interface_Actualiza_Datos.Tests
         {
             Sincronizar("0", "'LIB001','LIB003'");
 
-            Assert.Equal("LIB001,LIB003", Staged());
+            Assert.Equal("LIB001,LIB003", EnActualizaDatos());
             Assert.Equal("101,103", Actualizados());
         }
 
@@ -101,7 +101,7 @@ namespace Interface_Actualiza_Datos.Tests
         {
             Sincronizar("1", "");
 
-            Assert.Equal("ART100,ART200,ART500", Staged());
+            Assert.Equal("ART100,ART200,ART500", EnActualizaDatos());
             Assert.Equal("30.0000 21.0000 2.5000 96 | 23.0000 15.0000 1.8000 212 | 19.0000 13.0000 1.0000 ",
                 Ejecutar(Tienda, "select group_concat(concat_ws(' ', largo, alto, ancho, paginas) order by sku separator ' | ') from actualiza_datos"));
             Assert.Equal("201,202,205", Actualizados());
@@ -125,7 +125,7 @@ namespace Interface_Actualiza_Datos.Tests
 
             Assert.Contains("Error MySql.Data, Descripción Authentication to host", log);
             Assert.DoesNotContain("Truncado de tabla", log);
-            Assert.Equal("MARCA", Staged());
+            Assert.Equal("MARCA", EnActualizaDatos());
         }
 
         [Fact]
@@ -137,7 +137,7 @@ namespace Interface_Actualiza_Datos.Tests
 
             Assert.Contains("Error System.Private.CoreLib, Descripción Index was outside the bounds of the array.", log);
             Assert.DoesNotContain("Fin de Proceso", log);
-            Assert.Equal("ART100,ART200,ART500", Staged());
+            Assert.Equal("ART100,ART200,ART500", EnActualizaDatos());
             Assert.Equal("", Actualizados());
         }
     }

@@ -78,11 +78,12 @@ namespace System.Data.SqlClient
         // As SQL Server's reader: no conversion, so a number or a NULL is not a string.
         public string GetString(int i)
         {
-            if (Lector.GetValue(i) is string valor)
+            object valor = Lector.GetValue(i);
+            if (valor is string texto)
             {
-                return valor;
+                return texto;
             }
-            throw new InvalidCastException("Unable to cast object of type '" + Lector.GetValue(i).GetType() + "' to type 'System.String'.");
+            throw new InvalidCastException("Unable to cast object of type '" + valor.GetType() + "' to type 'System.String'.");
         }
 
         public object GetValue(int i)
