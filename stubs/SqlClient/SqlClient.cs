@@ -78,7 +78,7 @@ namespace System.Data.SqlClient
         // As SQL Server's reader: no conversion, so a number or a NULL is not a string.
         public string GetString(int i)
         {
-            object valor = Lector.GetValue(i);
+            object valor = GetValue(i);
             if (valor is string texto)
             {
                 return texto;
