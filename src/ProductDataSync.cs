@@ -52,23 +52,6 @@ namespace Interface_Actualiza_Datos
             //Ejecucion de Queries
             MySqlDataReader downloadData;
 
-            // The arrays are indexed by staged row number and share that index. At most 2000
-            // staged rows fit; the next row overflows the arrays.
-            String[] AMS_SKU = new String[2000];
-            String[] AMS_Formato = new String[2000];
-            String[] AMS_ultimocambio = new String[2000];
-            String[] AMS_Editorial = new String[2000];
-            String[] AMS_Licencias = new String[2000];
-            String[] AMS_Paginas = new String[2000];
-            String[] AMS_Descripcion = new String[2000];
-            decimal[] AMS_Peso = new decimal[2000];
-            int[] AMS_product_id = new int[2000];
-            // Products with no store match keep 0 here, and 0 also in AMS_product_id.
-            int[] AMS_diferencia = new int[2000];
-            decimal[] AMS_PrecioLista = new decimal[2000];
-            decimal[] AMS_Largo = new decimal[2000];
-            decimal[] AMS_Alto = new decimal[2000];
-            decimal[] AMS_Ancho = new decimal[2000];
             decimal Largo;
             decimal Ancho;
             decimal Alto;
@@ -295,6 +278,24 @@ namespace Interface_Actualiza_Datos
             // cont counts only successful inserts. It is reset below and reused as the number of
             // staged rows read back.
             log.Add(cont + " registo(s) insertados");
+
+            // The arrays are indexed by staged row number and share that index, one entry for
+            // each row staged above.
+            String[] AMS_SKU = new String[cont];
+            String[] AMS_Formato = new String[cont];
+            String[] AMS_ultimocambio = new String[cont];
+            String[] AMS_Editorial = new String[cont];
+            String[] AMS_Licencias = new String[cont];
+            String[] AMS_Paginas = new String[cont];
+            String[] AMS_Descripcion = new String[cont];
+            decimal[] AMS_Peso = new decimal[cont];
+            int[] AMS_product_id = new int[cont];
+            // Products with no store match keep 0 here, and 0 also in AMS_product_id.
+            int[] AMS_diferencia = new int[cont];
+            decimal[] AMS_PrecioLista = new decimal[cont];
+            decimal[] AMS_Largo = new decimal[cont];
+            decimal[] AMS_Alto = new decimal[cont];
+            decimal[] AMS_Ancho = new decimal[cont];
 
             /// Consulta de los productos a actualizar
             cont = 0;

@@ -108,6 +108,17 @@ namespace Interface_Actualiza_Datos.Tests
         }
 
         [Fact]
+        public void Produccion_con_mas_de_2000_articulos_actualiza_la_tienda()
+        {
+            Ejecutar(Catalogo, "insert into Art select concat('ART', lpad(seq, 5, '0')), 'Serie', NULL, 'Rustica', now(), now(), 'Editorial Sur', NULL, '1x1x1', 1, 10, 1 from seq_1_to_1998");
+
+            string log = Sincronizar("1", "");
+
+            Assert.Contains(" - 2001 registo(s) actualizados", log);
+            Assert.Equal("201,202,205", Actualizados());
+        }
+
+        [Fact]
         public void El_log_del_dia_recoge_el_proceso_entero()
         {
             string log = Sincronizar("0", "");
