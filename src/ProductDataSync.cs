@@ -203,8 +203,8 @@ namespace Interface_Actualiza_Datos
                             log.Add(sAutor);
                             string sFormato = reader.GetString(2);
                             log.Add(sFormato);
-                            string saultimocambiof = reader.GetString(3);
-                            log.Add(saultimocambiof);
+                            string sAltaf = reader.GetString(3);
+                            log.Add(sAltaf);
                             string sultimocambiof = reader.GetString(4);
                             log.Add(sultimocambiof);
                             string sEditorial = reader.GetString(5);
@@ -251,7 +251,7 @@ namespace Interface_Actualiza_Datos
                                     myCmd.Parameters.AddWithValue("@sku", sSKU);
                                     myCmd.Parameters.AddWithValue("@autor", sAutor.Trim());
                                     myCmd.Parameters.AddWithValue("@formato", sFormato.Trim());
-                                    myCmd.Parameters.AddWithValue("@altaf", saultimocambiof.Trim());
+                                    myCmd.Parameters.AddWithValue("@altaf", sAltaf.Trim());
                                     myCmd.Parameters.AddWithValue("@ultimocambiof", sultimocambiof.Trim());
                                     myCmd.Parameters.AddWithValue("@editorial", sEditorial);
                                     myCmd.Parameters.AddWithValue("@licencias", sLicencia);
