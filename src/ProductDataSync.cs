@@ -229,10 +229,10 @@ namespace Interface_Actualiza_Datos
                             string[] lxaxa = sLxAxA.Split('X', 'x');
                             Largo = decimal.Parse(lxaxa[0]);
                             log.Add(Largo.ToString());
-                            Ancho = decimal.Parse(lxaxa[1]);
-                            log.Add(Ancho.ToString());
-                            Alto = decimal.Parse(lxaxa[2]);
+                            Alto = decimal.Parse(lxaxa[1]);
                             log.Add(Alto.ToString());
+                            Ancho = decimal.Parse(lxaxa[2]);
+                            log.Add(Ancho.ToString());
 
                             MyConsulta = " INSERT INTO `actualiza_datos`(`sku`,`autor`,`formato`,`altaf`,`ultimocambiof`,`editorial`, " +
                                 " `licencias`,`paginas`,`largo`,`alto`,`ancho`,`peso`,`preciolista`,`descripcion`) VALUES(" +
@@ -257,8 +257,8 @@ namespace Interface_Actualiza_Datos
                                     myCmd.Parameters.AddWithValue("@licencias", sLicencia);
                                     myCmd.Parameters.AddWithValue("@paginas", sPaginas);
                                     myCmd.Parameters.AddWithValue("@largo", Largo.ToString());
-                                    myCmd.Parameters.AddWithValue("@alto", Ancho.ToString());
-                                    myCmd.Parameters.AddWithValue("@ancho", Alto.ToString());
+                                    myCmd.Parameters.AddWithValue("@alto", Alto.ToString());
+                                    myCmd.Parameters.AddWithValue("@ancho", Ancho.ToString());
                                     myCmd.Parameters.AddWithValue("@peso", iPeso.ToString());
                                     myCmd.Parameters.AddWithValue("@preciolista", iPreciolista.ToString());
                                     myCmd.Parameters.AddWithValue("@descripcion", sdescripcion);
