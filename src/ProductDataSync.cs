@@ -212,7 +212,7 @@ namespace Interface_Actualiza_Datos
                             string sLicencia = reader.GetString(6);
                             log.Add(sLicencia);
                             string sPaginas = reader.GetValue(7).ToString();
-                            log.Add(sPaginas.ToString());
+                            log.Add(sPaginas);
                             string sLxAxA = reader.GetString(8);
                             log.Add(sLxAxA);
 
@@ -223,7 +223,7 @@ namespace Interface_Actualiza_Datos
                             decimal iPreciolista = decimal.Parse(reader.GetValue(10).ToString());
                             log.Add(iPreciolista.ToString());
                             string sdescripcion = reader.GetString(11);
-                            log.Add(sdescripcion.ToString());
+                            log.Add(sdescripcion);
 
                             //separemos la lxaxa
                             string[] lxaxa = sLxAxA.Split('X', 'x');
@@ -403,9 +403,9 @@ namespace Interface_Actualiza_Datos
                 Actualiza_post_meta(AMS_product_id[i], "_width", AMS_Ancho[i].ToString(), log, MyConexion);
                 Actualiza_post_meta(AMS_product_id[i], "_height", AMS_Alto[i].ToString(), log, MyConexion);
                 Actualiza_post_meta(AMS_product_id[i], "_price", AMS_PrecioLista[i].ToString(), log, MyConexion);
-                Actualiza_post_meta(AMS_product_id[i], "paginas", AMS_Paginas[i].ToString(), log, MyConexion);
-                Actualiza_post_meta(AMS_product_id[i], "formato", AMS_Formato[i].ToString(), log, MyConexion);
-                Actualiza_post_meta(AMS_product_id[i], "editorial", AMS_Editorial[i].ToString(), log, MyConexion);
+                Actualiza_post_meta(AMS_product_id[i], "paginas", AMS_Paginas[i], log, MyConexion);
+                Actualiza_post_meta(AMS_product_id[i], "formato", AMS_Formato[i], log, MyConexion);
+                Actualiza_post_meta(AMS_product_id[i], "editorial", AMS_Editorial[i], log, MyConexion);
                 cont3++;
 
             }
