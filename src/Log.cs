@@ -21,10 +21,9 @@ namespace Interface_Actualiza_Datos
             CreateDirectory();
 
             string strNameFile  = GetNameFile();
-            string strTxtTofile = "";
             // DateTime.Now is formatted with the current culture, so the timestamp layout depends
             // on the machine.
-            strTxtTofile += DateTime.Now + " - " + sLog + Environment.NewLine;
+            string strTxtTofile = DateTime.Now + " - " + sLog + Environment.NewLine;
 
             // Append mode creates the file on the first write of the day.
             StreamWriter oSWriter = new StreamWriter(Path + @"/" + strNameFile, true);
@@ -35,8 +34,7 @@ namespace Interface_Actualiza_Datos
         private string GetNameFile()
         {
             //Prefijo + FechaSistema + Extension
-            string NameFile = "log_ActualizaDatos_" + DateTime.Now.Year + "_" + DateTime.Now.Month + "_" + DateTime.Now.Day + ".txt";
-            return NameFile;
+            return "log_ActualizaDatos_" + DateTime.Now.Year + "_" + DateTime.Now.Month + "_" + DateTime.Now.Day + ".txt";
         }
 
         private void CreateDirectory()
